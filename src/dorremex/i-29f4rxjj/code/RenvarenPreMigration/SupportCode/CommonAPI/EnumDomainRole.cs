@@ -1,0 +1,9 @@
+namespace CommonAPI
+{
+   public enum EnumDomainRole
+    {
+        Source = 0,
+        Destination =1
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace CommonAPI
+{
+   public enum ScheduleType
+    {
+        Scheduled = 0,
+        Immediate =1
+    }
+}

@@ -1,0 +1,15 @@
+namespace CommonAPI
+{
+   public enum StatusEnum
+    {
+        Ready,
+        Waiting,
+        Paused,
+        Pausing,
+        Stopping,
+        Running,
+        Completed,
+        Failed,
+        Stopped
+    }
+}
