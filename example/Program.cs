@@ -26,12 +26,13 @@ namespace Example
                 Console.WriteLine(args[i] + ": " + status);
             }
 
-            new RecentJobsOperations().UpdateJobData(new RecentJobData { JobName = jobName, jobGuid = jobName, Status = StatusEnum.Completed.ToString(), LastRun = DateTime.Now.ToString("s") });
+            RecentJobsOperations objRecentJobs = new RecentJobsOperations();
+            objRecentJobs.UpdateJobData(new RecentJobData { JobName = jobName, jobGuid = jobName, Status = StatusEnum.Completed.ToString(), LastRun = DateTime.Now.ToString("s") });
             JobsOverviewOperations objJobsOverview = new JobsOverviewOperations();
             objJobsOverview.SaveIntValue(1);
 
             Console.WriteLine("items recorded: " + objItemsDb.GetItemCount());
-            foreach (RecentJobData job in new RecentJobsOperations().ListJobs())
+            foreach (RecentJobData job in objRecentJobs.ListJobs())
             {
                 Console.WriteLine("recent job: " + job.JobName + " " + job.Status + " " + job.LastRun);
             }
