@@ -13,9 +13,9 @@ namespace CommonAPI
         {
             try
             {
-                value = value + GetIntValue();
-
                 m_objMutex.WaitOne();
+
+                value = value + GetIntValue();
 
                 XDocument doc;
                 string filePath = PathHelper.GetAllJobsCountFilePath();

@@ -12,8 +12,8 @@ namespace CommonAPI
         {
             try
             {
-                value += GetIntValue();
                 m_objMutex.WaitOne();
+                value += GetIntValue();
 
                 XDocument m_xDoc;
                 string m_strFilePath = "";
