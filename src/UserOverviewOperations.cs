@@ -16,9 +16,7 @@ namespace CommonAPI
                 value += GetIntValue();
 
                 XDocument m_xDoc;
-                string m_strFilePath = "";
-
-                m_strFilePath = PathHelper.GetTotalUsersInAllJobsFilePath();
+                string m_strFilePath = PathHelper.GetTotalUsersInAllJobsFilePath();
                 if (File.Exists(m_strFilePath))
                 {
                     m_xDoc = XDocument.Load(m_strFilePath);
@@ -28,10 +26,10 @@ namespace CommonAPI
                     m_xDoc = new XDocument(new XElement("Settings"));
                 }
 
-                XElement m_xelLocalServerDomainExists = m_xDoc.Root.Element("RetryCount");
-                if (m_xelLocalServerDomainExists != null)
+                XElement m_xelRetryCount = m_xDoc.Root.Element("RetryCount");
+                if (m_xelRetryCount != null)
                 {
-                    m_xelLocalServerDomainExists.Value = Convert.ToString(value);
+                    m_xelRetryCount.Value = Convert.ToString(value);
                 }
                 else
                 {
@@ -58,8 +56,7 @@ namespace CommonAPI
             int m_intValue = 0;
             try
             {
-                string m_strFilePath = "";
-                m_strFilePath = PathHelper.GetTotalUsersInAllJobsFilePath();
+                string m_strFilePath = PathHelper.GetTotalUsersInAllJobsFilePath();
                 m_objMutex.WaitOne(); 
                 XDocument m_xDoc;
 
