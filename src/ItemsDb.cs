@@ -73,9 +73,8 @@ namespace CommonAPI
         {
             try
             {
-                string validTableName = _tableName; // Use sanitized name
                 string createTableQuery = $@"
-            CREATE TABLE IF NOT EXISTS [{validTableName}] (
+            CREATE TABLE IF NOT EXISTS [{_tableName}] (
                 ItemId TEXT PRIMARY KEY
             );";
 
@@ -106,10 +105,8 @@ namespace CommonAPI
                 using var connection = new SQLiteConnection(_connectionString);
                 connection.Open();
 
-                string validTableName = _tableName;
-
                 string insertQuery = $@"
-                INSERT OR IGNORE INTO [{validTableName}] (ItemId)
+                INSERT OR IGNORE INTO [{_tableName}] (ItemId)
                 VALUES (@ItemId);";
 
                 using var command = new SQLiteCommand(insertQuery, connection);
@@ -139,11 +136,9 @@ namespace CommonAPI
                 using var connection = new SQLiteConnection(_connectionString);
                 connection.Open();
 
-                string validTableName = _tableName;
-
                 string query = $@"
         SELECT COUNT(1) 
-        FROM [{validTableName}] 
+        FROM [{_tableName}] 
         WHERE ItemId = @ItemId;";
 
                 using var command = new SQLiteCommand(query, connection);
@@ -173,9 +168,7 @@ namespace CommonAPI
                 using var connection = new SQLiteConnection(_connectionString);
                 connection.Open();
 
-                string validTableName = _tableName;
-
-                string countQuery = $"SELECT COUNT(*) FROM [{validTableName}];";
+                string countQuery = $"SELECT COUNT(*) FROM [{_tableName}];";
 
                 using var command = new SQLiteCommand(countQuery, connection);
                 var result = command.ExecuteScalar();
